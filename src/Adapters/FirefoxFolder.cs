@@ -1,0 +1,16 @@
+using System;
+using VALMEBEX.Client.Model;
+
+namespace VALMEBEX.Client.Adapters
+{
+    class FirefoxFolder : Folder
+    {
+        public FirefoxFolder(FirefoxStorage storage) : base(storage) { }
+
+        private DateTime? dt;
+        /// <summary>
+        /// Null means no modification time was set for this folder.
+        /// </summary>
+        public DateTime? Modified { get { return dt; } set { dt = value; } }
+    }
+}

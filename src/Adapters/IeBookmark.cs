@@ -1,0 +1,40 @@
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using VALMEBEX.Client.Definitions;
+using VALMEBEX.Client.Definitions.Adapters;
+using VALMEBEX.Client.Exceptions;
+
+namespace VALMEBEX.Client.Adapters
+{
+	#region " IeBookmark "
+
+	class IeBookmark : Client.Model.Bookmark
+	{
+		private string url;
+
+		/// <summary>
+		/// constructor
+		/// </summary>
+		public IeBookmark(InternetExplorerStorage storage) : base(storage) { }
+
+		/// <summary>
+		/// Null after every Url assignment.
+		/// </summary>
+		public Dictionary<string, NameValueCollection> Groups { get; set; }
+
+		public override string Url
+		{
+			get { return url; }
+			set
+			{
+				url = value;
+				// Any assigned Url drops the old grouped parameters, so set Groups after Url or
+				// they are lost.
+				this.Groups = null;
+			}
+		}
+
+		public string Path { get; set; }
+	}
+	#endregion
+}
