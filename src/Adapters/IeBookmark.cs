@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using VALMEBEX.Client.Definitions;
-using VALMEBEX.Client.Definitions.Adapters;
-using VALMEBEX.Client.Exceptions;
 
 namespace VALMEBEX.Client.Adapters
 {

@@ -1,6 +1,4 @@
 using VALMEBEX.Client.Model;
-using VALMEBEX.Framework.Foundation.Extensions;
-using VALMEBEX.Framework.Utility;
 
 namespace VALMEBEX.Client.Adapters
 {
