@@ -16,6 +16,13 @@ namespace VALMEBEX.Client.ViewModels
 	{
 		public EventHandler Closing;
 
+		public CrashViewModel(Exception unhandledExecption)
+		{
+			this.UnhandledExecption = unhandledExecption;
+			this.SendAndExit = new DelegateCommand(this.DoSendAndExit);
+			this.DontSendAndExit = new DelegateCommand(this.DoDontSendAndExit);
+		}
+
 		private Exception unhandledExecption;
 		public Exception UnhandledExecption
 		{

@@ -4,6 +4,10 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
+using Xunit;
+
+// The tests that stand in for the support server share its address.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace BookmarkChecker.Tests
 {
@@ -29,6 +33,11 @@ namespace BookmarkChecker.Tests
             this.listener.Start();
             Task.Run(() => this.Serve(handler));
         }
+
+        /// <summary>
+        /// The port of the support server in the program's settings.
+        /// </summary>
+        public const int SupportPort = 8931;
 
         public string Address { get; private set; }
 
