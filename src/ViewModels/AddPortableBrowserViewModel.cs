@@ -1,5 +1,6 @@
 using System;
 using Common.Foundation;
+using VALMEBEX.Client.Adapters;
 using VALMEBEX.Client.Model;
 using System.Windows.Forms;
 using VALMEBEX.Client.Engine;
@@ -11,6 +12,17 @@ namespace VALMEBEX.Client.ViewModels
     public class AddPortableBrowserViewModel : PortableBrowserViewModel
     {
         public event EventHandler<ProtableBrowserSelectedArgs> Selected;
+
+        /// <summary>
+        /// The placeholder that lets the user pick a portable browser's folder.
+        /// </summary>
+        public AddPortableBrowserViewModel()
+            : base(new NullBookmarksStorage())
+        {
+            this.IsNewItemPlaceholder = true;
+            this.Name = Resources.PortableBrowser_Text;
+            this.StartScan = new DelegateCommand(this.OnSelectPortableBrowser);
+        }
 
         /// <summary>
         /// Selected is raised only when a browser was actually chosen. A null result raises

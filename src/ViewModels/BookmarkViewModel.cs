@@ -1,14 +1,10 @@
 using System.Collections.Generic;
+using System.Linq;
 using Common.Foundation;
 using System.Windows.Input;
-using VALMEBEX.Client.Msg.Sync.Pc;
 using Common.Helpers;
-using VALMEBEX.Client.Msg.Query;
 using System.Windows;
 using VALMEBEX.Client.Properties;
-using VALMEBEX.Client.Msg;
-using VALMEBEX.Client.Msg.Integration;
-using VALMEBEX.Client.Resource;
 using VALMEBEX.Client.Model;
 
 namespace VALMEBEX.Client.ViewModels
@@ -19,6 +15,18 @@ namespace VALMEBEX.Client.ViewModels
     /// </summary>
     public class BookmarkViewModel : ObservableObject
     {
+        /// <param name="details">The other bookmarks of a duplicate group; empty for others.</param>
+        public BookmarkViewModel(Bookmark bookmark, IEnumerable<Bookmark> details)
+        {
+            this.Bookmark = bookmark;
+            this.Caption = bookmark.Name;
+            this.Location = bookmark.GetLocation();
+            this.Url = bookmark.Url;
+            this.ViewInBrowserCommand = new DelegateCommand(this.OnViewInBrowser);
+            this.CopyAddressCommand = new DelegateCommand(this.OnCopyAddress);
+            this.Details = details.Select(d => new BookmarkViewModel(d, new Bookmark[0])).ToList();
+        }
+
         Bookmark bookmark;
         public Bookmark Bookmark
         {

@@ -1,13 +1,9 @@
 using Common;
 using Common.Foundation;
 using System.Windows.Controls;
-using Common.Resources;
 using System.Windows.Input;
 using Common.Helpers;
 using System.Windows;
-using VALMEBEX.Client.Controls;
-using VALMEBEX.Client.Resource;
-using VALMEBEX.Client.Msg.Query;
 using VALMEBEX.Client.Adapters;
 
 namespace VALMEBEX.Client.ViewModels

@@ -12,6 +12,12 @@ namespace VALMEBEX.Client.ViewModels
     /// </summary>
     public class ErrorViewModel : ObservableObject
     {
+        public ErrorViewModel()
+        {
+            this.Send = new DelegateCommand(this.SendMessage);
+            this.Close = new DelegateCommand(this.CloseMessage);
+        }
+
         private string message;
         public string Message
         {

@@ -8,6 +8,11 @@ namespace VALMEBEX.Client.ViewModels
 {
     public class FeedbackViewModel : ObservableObject
     {
+        public FeedbackViewModel()
+        {
+            this.Send = new DelegateCommand(this.OnSend);
+        }
+
         private ICommand send;
         public ICommand Send
         {

@@ -17,6 +17,22 @@ namespace VALMEBEX.Client.ViewModels
 
 		private readonly ICommand exitAppCommand;
 
+		public MainViewModel()
+		{
+			DialogService.Main = this;
+			this.exitAppCommand = new DelegateCommand(this.SelfClosing);
+			this.ShowSettings = new DelegateCommand(this.DoShowSettings);
+
+			this.startStageViewModel = new ScanStartViewModel { StartScan = new DelegateCommand(this.DoScan) };
+			this.progressStageViewModel = new ScanProgressViewModel();
+			this.progressStageViewModel.Finished += this.OnProgressFinished;
+			this.progressStageViewModel.Cancelled += this.OnCancelScan;
+			this.resultAndFinishStageViewModel = new ScanResultAndFinishViewModel();
+			this.resultAndFinishStageViewModel.ScanAgain += this.ScanAgain;
+
+			this.CurrentScanStage = ScanStage.Start;
+		}
+
 		#region  ViewModels
 		private ScanStage currentScanStage;
 		public ScanStage CurrentScanStage

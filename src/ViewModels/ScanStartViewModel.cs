@@ -5,11 +5,9 @@ using System.Windows;
 using System.Windows.Documents;
 using System.Windows.Input;
 using VALMEBEX.Client;
-using VALMEBEX.Framework.Foundation;
 using System.Security.AccessControl;
 using VALMEBEX.Client.Adapters;
 using Common.Foundation;
-using Common.Text;
 using Common.Helpers;
 using VALMEBEX.Client.Business;
 using VALMEBEX.Client.Properties;
@@ -87,6 +85,11 @@ namespace VALMEBEX.Client.ViewModels
 						{
 							Name = Resources.InstalledBrowsers_Text, 
 							Browsers = installedBrowsers
+						},
+					new BrowserGroup()
+						{
+							Name = Resources.AddPortableBrowser_Text,
+							Browsers = new List<BrowserViewModel> { new AddPortableBrowserViewModel() }
 						}
 				};
 		}

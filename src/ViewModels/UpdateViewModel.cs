@@ -22,6 +22,7 @@ namespace VALMEBEX.Client.ViewModels
 
 			};
 			this.update = update;
+			this.Prompt = update.Prompt;
 			this.DownloadUpdateCommand = new DelegateCommand(this.OnDownloadUpdate);
 			this.RemindNextTimeCommand = new DelegateCommand(this.OnRemindNextTime);
 		}
