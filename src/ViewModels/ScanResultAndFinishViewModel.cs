@@ -51,7 +51,7 @@ namespace VALMEBEX.Client.ViewModels
 			{
 				this.results = value;
 				var violations = value.SelectMany(r => r.Violations).ToList();
-				int scanned = value.SelectMany(r => r.ValidBookmarks.Concat(violations.SelectMany(BookmarksOf))).Distinct().Count();
+				int scanned = value.SelectMany(r => r.ValidBookmarks).Concat(violations.SelectMany(BookmarksOf)).Distinct().Count();
 
 				this.Prompt = string.Format(Resources.ScanResultAndFinish_Prompt, scanned, violations.Count);
 				this.Groups = violations.GroupBy(v => v.Code).Select(g => new ResultGroupViewModel(g.Key, g)).ToList();
