@@ -130,7 +130,8 @@ namespace VALMEBEX.Client.Engine
 						using (webRequest.GetResponse())
 							return new ResponseStatus {Code = HttpStatusCode.OK};
 					}
-					catch (System.IO.FileNotFoundException)
+					// The request wraps a missing file or folder in a WebException.
+					catch (Exception ex) when (ex.GetBaseException() is System.IO.FileNotFoundException || ex.GetBaseException() is System.IO.DirectoryNotFoundException)
 					{
 						return new ResponseStatus {Code = HttpStatusCode.NotFound};
 					}

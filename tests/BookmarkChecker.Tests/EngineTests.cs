@@ -61,11 +61,12 @@ namespace BookmarkChecker.Tests
                 var broken = Mark("broken", server.Address + "broken");
                 var relative = Mark("relative", "pages/index.html");
                 var file = Mark("file", "file:///nonexistent/page.html");
+                var missingFile = Mark("missing file", new Uri(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "missing-page.html")).AbsoluteUri);
                 var progress = new List<int>();
                 var checker = new HttpResponseChecker();
                 checker.ProgressChanged += (s, e) => progress.Add(e.Persentage);
 
-                var result = new BookmarksManager().Validate(new BookmarkItem[] { ok, missing, moved, Dir("Dir", broken, relative, file) }, checker);
+                var result = new BookmarksManager().Validate(new BookmarkItem[] { ok, missing, moved, Dir("Dir", broken, relative, file, missingFile) }, checker);
 
                 var codes = result.Violations.ToDictionary(v => v.Bookmark, v => v.Code);
                 Assert.Equal(new[] { ok }, result.ValidBookmarks);
@@ -73,8 +74,9 @@ namespace BookmarkChecker.Tests
                 Assert.Equal(ViolationCode.MovedPermanently, codes[moved]);
                 Assert.Equal("InternalServerError", codes[broken].Message);
                 Assert.Equal(ViolationCode.InvalidAddress, codes[relative]);
-                Assert.NotNull(codes[file]);
-                Assert.Equal(6, progress.Count);
+                Assert.Equal(ViolationCode.NotFound, codes[file]);
+                Assert.Equal(ViolationCode.NotFound, codes[missingFile]);
+                Assert.Equal(7, progress.Count);
                 Assert.Equal(100, progress.Max());
             }
         }
