@@ -7,10 +7,10 @@ namespace VALMEBEX.Client.Adapters
     {
         public FirefoxBookmark(FirefoxStorage storage) : base(storage) { }
 
-        private DateTime? du;
+        private DateTime? modified;
         /// <summary>
         /// Null means no modification time was set for this bookmark.
         /// </summary>
-        public DateTime? Modified { get { return du; } set { du = value; } }
+        public DateTime? Modified { get { return modified; } set { modified = value; } }
     }
 }

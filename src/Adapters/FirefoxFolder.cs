@@ -7,10 +7,10 @@ namespace VALMEBEX.Client.Adapters
     {
         public FirefoxFolder(FirefoxStorage storage) : base(storage) { }
 
-        private DateTime? dt;
+        private DateTime? modified;
         /// <summary>
         /// Null means no modification time was set for this folder.
         /// </summary>
-        public DateTime? Modified { get { return dt; } set { dt = value; } }
+        public DateTime? Modified { get { return modified; } set { modified = value; } }
     }
 }
