@@ -90,17 +90,17 @@ namespace VALMEBEX.Client.Engine
 
         private void PopulateFromMap(ValidationResult result, List<Bookmark> validBookmarks, Dictionary<string, List<Bookmark>> map, ViolationCode code, Func<Bookmark, string> nessageBuilder)
         {
-            foreach (KeyValuePair<string, List<Bookmark>> byName in map)
+            foreach (KeyValuePair<string, List<Bookmark>> byKey in map)
             {
-                if (byName.Value.Count == 1)
+                if (byKey.Value.Count == 1)
                 {
-                    validBookmarks.Add(byName.Value[0]);
+                    validBookmarks.Add(byKey.Value[0]);
                     continue;
                 }
 
                 // Every group of two or more becomes one violation. A bookmark can appear in both
                 // a name group and a URL group.
-                result.Violations.Add(new DuplicateViolation() {Code = code, Duplicates = byName.Value, Message = nessageBuilder(byName.Value[0])});
+                result.Violations.Add(new DuplicateViolation() {Code = code, Duplicates = byKey.Value, Message = nessageBuilder(byKey.Value[0])});
             }
         }
 

@@ -83,10 +83,10 @@ namespace VALMEBEX.Client.Model
                 return Resources.Bookmark_Root;
             else
             {
-                string s = this.Parent.GetLocation();
+                string parentLocation = this.Parent.GetLocation();
                 // If the parent's location is empty, no leading separator is added.
-                if (s.Length > 0)
-                    return s + "\\" + this.Parent.Name;
+                if (parentLocation.Length > 0)
+                    return parentLocation + "\\" + this.Parent.Name;
                 else
                     return this.Parent.Name;
             }
