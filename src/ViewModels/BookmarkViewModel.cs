@@ -132,8 +132,7 @@ namespace VALMEBEX.Client.ViewModels
         {
             // Clipboard.SetText rejects null, so a missing address is copied as an empty string
             // instead.
-            string txt = this.Bookmark.Url ?? "";
-            Clipboard.SetText(txt);
+            Clipboard.SetText(this.Bookmark.Url ?? "");
         }
 
     }

@@ -82,13 +82,11 @@ namespace VALMEBEX.Client.ViewModels
 		private ErrorInfo GenerateReport()
 		{
 			// The report carries the current app info and the full exception text.
-			var info = new ErrorInfo
+			return new ErrorInfo
 			{
 				App = AppService.CurrentApp,
 				Message = this.Error
 			};
-
-			return info;
 		}
 
 		private void DoDontSendAndExit()

@@ -144,8 +144,7 @@ namespace VALMEBEX.Client.ViewModels
         private void DoShowSettings()
         {
             this.AreSettingsVisible = true;
-            var settings = new SettingsPrimaryViewModel(this, exitAppCommand);
-            this.SettingsPage = settings;
+            this.SettingsPage = new SettingsPrimaryViewModel(this, exitAppCommand);
         }
 
 		private void DoScan()

@@ -13,7 +13,7 @@ namespace VALMEBEX.Client.ViewModels
 		public UpdateViewModel()
 		{
 			// The update texts are fixed in code, not received from elsewhere.
-			UpdateInfo update = new UpdateInfo()
+			this.update = new UpdateInfo()
 			{
 				Title = "New Version!",
 				Suggestion = "For brighter experience of the application, update to the latest version.",
@@ -21,8 +21,7 @@ namespace VALMEBEX.Client.ViewModels
 				Heading = "Update to new version",
 
 			};
-			this.update = update;
-			this.Prompt = update.Prompt;
+			this.Prompt = this.update.Prompt;
 			this.DownloadUpdateCommand = new DelegateCommand(this.OnDownloadUpdate);
 			this.RemindNextTimeCommand = new DelegateCommand(this.OnRemindNextTime);
 		}
